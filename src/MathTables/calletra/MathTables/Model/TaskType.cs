@@ -1,0 +1,11 @@
+namespace MathTables.Model
+{
+    public enum TaskType
+    {
+        Addition,
+        Subtraction,
+        Multiplication,
+        Division,
+        All,
+    }
+}

@@ -1,0 +1,9 @@
+namespace MathTables.Model.DataAccess
+{
+  public class AwsExchange
+  {
+    public AwsExchange()
+    {
+    }
+  }
+}

@@ -1,0 +1,7 @@
+namespace MathTables.Model
+{
+    public interface MathTaskBuilder
+    {
+        MathTask Build();
+    }
+}
