@@ -2,7 +2,6 @@ namespace MathTables.View
 {
   using System.Windows;
   using System.Windows.Controls;
-  using System.Windows.Media.Animation;
   using Microsoft.Phone.Controls;
   using ViewModel;
 

@@ -72,6 +72,9 @@ namespace MathTables.Model.Games
     {
       _timeTaker = new TimeTaker();
       _currentScore = 0;
+      _nextIncrement = 0;
+      _sequenceWrong = 0;
+      _sequenceCorrect = 0;
 
       return true;
     }

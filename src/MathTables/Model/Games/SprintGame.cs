@@ -30,6 +30,8 @@ namespace MathTables.Model.Games
         {
             _timeTaker = new TimeTaker();
             _currentScore = 0;
+            _taskStart = DateTime.Now;
+            LastResult = null;
 
             return true;
         }
