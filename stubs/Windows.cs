@@ -75,8 +75,6 @@ namespace System.Windows.Navigation
         }
 
         public Uri Uri { get; private set; }
-
-        public bool Handled { get; set; }
     }
 }
 
