@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Input;
 using System.Xml.Linq;
@@ -85,19 +86,23 @@ namespace MathTables.Example
             if (path == null)
                 return (string)element.Attribute(name);
 
-            object value = Page.DataContext;
-            foreach (var part in path.Split('.'))
-                value = value == null ? null : value.GetType().GetProperty(part).GetValue(value);
-            return value;
+            return Walk(path.Split('.'));
         }
 
         private void SetValue(string path, object value)
         {
-            object owner = Page.DataContext;
             var parts = path.Split('.');
-            for (var i = 0; i < parts.Length - 1; i++)
-                owner = owner.GetType().GetProperty(parts[i]).GetValue(owner);
+            var owner = Walk(parts.Take(parts.Length - 1));
             owner.GetType().GetProperty(parts[parts.Length - 1]).SetValue(owner, value);
+        }
+
+        // Follows the properties of a binding path from the page's DataContext.
+        private object Walk(IEnumerable<string> parts)
+        {
+            object value = Page.DataContext;
+            foreach (var part in parts)
+                value = value == null ? null : value.GetType().GetProperty(part).GetValue(value);
+            return value;
         }
 
         private static string BindingPath(XElement element, string name)
