@@ -52,7 +52,8 @@ namespace MathTables.Example
             return string.Join(Environment.NewLine, lines);
         }
 
-        // Taps control number n of the last Show(); false when there is none.
+        // Taps control number n of the last Show(), a Click handler with the event args its signature takes;
+        // false when there is none.
         public bool Tap(int n)
         {
             if (n < 1 || n > _tappable.Count)
@@ -63,8 +64,10 @@ namespace MathTables.Example
             if (element.Attribute("Command") != null)
                 ((ICommand)Value(element, "Command")).Execute(Value(element, "CommandParameter"));
             else if (click != null)
-                Page.GetType().GetMethod(click, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)
-                    .Invoke(Page, new object[] { element, EventArgs.Empty });
+            {
+                var handler = Page.GetType().GetMethod(click, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+                handler.Invoke(Page, new object[] { element, Activator.CreateInstance(handler.GetParameters()[1].ParameterType) });
+            }
             else
                 SetValue(BindingPath(element, "IsChecked"), true);
             return true;
