@@ -10,9 +10,9 @@ namespace MathTables.Model
     {
       for (int i = array.Length; i > 1; i--)
       {
-        int randomResultVariationType = Random.Next(i);
-        T swap = array[randomResultVariationType];
-        array[randomResultVariationType] = array[i - 1];
+        int randomIndex = Random.Next(i);
+        T swap = array[randomIndex];
+        array[randomIndex] = array[i - 1];
         array[i - 1] = swap;
       }
 

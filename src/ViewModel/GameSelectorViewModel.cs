@@ -28,8 +28,8 @@ namespace MathTables.ViewModel
 
         private void TriggerGame(object parameter)
         {
-            string taskType = (string)parameter;
-            Game game = new GameBuilder().BuildFor(taskType);
+            string gameType = (string)parameter;
+            Game game = new GameBuilder().BuildFor(gameType);
 
             GameViewModel gameViewModel = new GameViewModel();
             ((App)Application.Current).GameViewModel = gameViewModel;
@@ -52,7 +52,7 @@ namespace MathTables.ViewModel
                 else
                 {
                     _settingsClickCommand = new DelegateCommand
-                        ((rows) =>
+                        ((p) =>
                             {
                                 PhoneApplicationFrame frame = Application.Current.RootVisual as PhoneApplicationFrame;
                                 frame.Navigate(new Uri("/View/Settings.xaml", UriKind.Relative));

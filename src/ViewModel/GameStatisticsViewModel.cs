@@ -12,7 +12,7 @@ namespace MathTables.ViewModel
         private GameStatisticsNumeric _currentGame =
             new GameStatisticsNumeric();
         private int _timesPlayed;
-        private int _pastLongesSeries;
+        private int _pastLongestSeries;
         private int _pastHighScore;
 
         public void StartNewGame()
@@ -98,15 +98,15 @@ namespace MathTables.ViewModel
             {
                 if (_timesPlayed > 1)
                 {
-                    if (_currentGame.LongestCorrectSequence > _pastLongesSeries)
+                    if (_currentGame.LongestCorrectSequence > _pastLongestSeries)
                         return string.Format(
                             "You have increased your previous best series of correct answers by {0}.",
-                            _currentGame.LongestCorrectSequence - _pastLongesSeries);
+                            _currentGame.LongestCorrectSequence - _pastLongestSeries);
 
-                    if (_currentGame.LongestCorrectSequence < _pastLongesSeries)
+                    if (_currentGame.LongestCorrectSequence < _pastLongestSeries)
                         return string.Format(
                             "You fell {0} answers short of your previous best correct series.",
-                            _pastLongesSeries - _currentGame.LongestCorrectSequence);
+                            _pastLongestSeries - _currentGame.LongestCorrectSequence);
 
                     return string.Format("You have matched your best seriries of correct answers.");
                 }
@@ -164,7 +164,7 @@ namespace MathTables.ViewModel
 
                 _timesPlayed = sammeAktivitet.Count();
                 _pastHighScore = sammeAktivitet.Max(x => x.Score);
-                _pastLongesSeries = sammeAktivitet.Max(x => x.LongestSequence);
+                _pastLongestSeries = sammeAktivitet.Max(x => x.LongestSequence);
             }
             catch (Exception)
             {
