@@ -77,31 +77,31 @@ namespace MathTables.Model
       if (randomResultVariationType < 8)
         return IncorrectVariation(1, 0);
       
-      if (randomResultVariationType < 016)
+      if (randomResultVariationType < 16)
         return IncorrectVariation(-1, 0);
 
-      if (randomResultVariationType < 024)
+      if (randomResultVariationType < 24)
         return IncorrectVariation(0, 1);
 
-      if (randomResultVariationType < 032)
+      if (randomResultVariationType < 32)
         return IncorrectVariation(0, -1);
 
-      if (randomResultVariationType < 040)
+      if (randomResultVariationType < 40)
         return IncorrectVariation(1, 1);
 
-      if (randomResultVariationType < 048)
+      if (randomResultVariationType < 48)
         return IncorrectVariation(-1, -1);
 
-      if (randomResultVariationType < 056)
+      if (randomResultVariationType < 56)
         return IncorrectVariation(2, 0);
 
-      if (randomResultVariationType < 064)
+      if (randomResultVariationType < 64)
         return IncorrectVariation(0, 2);
 
-      if (randomResultVariationType < 072)
+      if (randomResultVariationType < 72)
         return IncorrectVariation(-2, 1);
 
-      if (randomResultVariationType < 080)
+      if (randomResultVariationType < 80)
         return IncorrectVariation(1, -2);
 
       return RandomResult();
@@ -112,7 +112,7 @@ namespace MathTables.Model
       var newInputOne = InputOne + firstChange;
       var newInputTwo = InputTwo + secondChange;
 
-      if((newInputOne > 2) && (newInputOne < 40) && (newInputTwo > 2) && (newInputTwo < 40))
+      if((newInputOne > MinMultiplier) && (newInputOne < MaxMultiplier) && (newInputTwo > MinMultiplier) && (newInputTwo < MaxMultiplier))
         return (InputOne + firstChange)*(InputTwo + secondChange);
 
       return RandomResult();
@@ -120,9 +120,7 @@ namespace MathTables.Model
     
     private int RandomResult()
     {
-      var randomResult = Helpers.Random.Next(4, 40*40);
-
-      return randomResult;
+      return Helpers.Random.Next(4, MaxMultiplier*MaxMultiplier);
     }
   }
 

@@ -51,9 +51,7 @@ namespace MathTables.Model
 
         private ResultOption GetResultOption()
         {
-            int value = GetValue(_valueOne - _valueTwo);
-
-            return new IntegerResultOption(value);
+            return new IntegerResultOption(GetValue(_valueOne - _valueTwo));
         }
 
         private int GetValue(int correctValue)

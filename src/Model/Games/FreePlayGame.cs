@@ -101,9 +101,7 @@ namespace MathTables.Model.Games
       _sequenceWrong++;
       _sequenceCorrect = 0;
 
-      var lostPoints = AdjustScore();
-
-      return lostPoints;
+      return AdjustScore();
     }
 
     private int AdjustScore()

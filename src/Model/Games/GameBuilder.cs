@@ -19,16 +19,15 @@ namespace MathTables.Model.Games
     private static Game BuildFreePlayGame(string highScoreKey, double pointLossFactor, int pointLossGrace, int sequenceBase,
                                           int sequenceIncrement, int gameId)
     {
-      var game = new FreePlayGame
-                   {
-                     HighScoreKey = highScoreKey,
-                     PointLossFactor = pointLossFactor,
-                     PointLossGrace = pointLossGrace,
-                     SequenceBase = sequenceBase,
-                     SequenceIncrement = sequenceIncrement,
-                     GameId = gameId
-                   };
-      return game;
+      return new FreePlayGame
+               {
+                 HighScoreKey = highScoreKey,
+                 PointLossFactor = pointLossFactor,
+                 PointLossGrace = pointLossGrace,
+                 SequenceBase = sequenceBase,
+                 SequenceIncrement = sequenceIncrement,
+                 GameId = gameId
+               };
     }
   }
 }
